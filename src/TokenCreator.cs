@@ -40,15 +40,14 @@ public class TokenCreator : MonoBehaviour
 
     private void OnEnable()
     {
-        // The dropdowns are not reselected here; the token's text is written into the label of
-        // whichever option is currently selected.
+        // The dropdowns select the option whose text is the token's alignment and size.
         if (token != null)
         {
             sprite.GetComponent<Image>().sprite = token.tokenSprite;
             nameField.text = token.name;
             expField.text = token.exp.ToString();
-            aligmentField.GetComponent<TMP_Dropdown>().options[aligmentField.value].text = token.aligment;
-            sizeField.GetComponent<TMP_Dropdown>().options[sizeField.value].text = token.size;
+            aligmentField.value = aligmentField.options.FindIndex(option => option.text == token.aligment);
+            sizeField.value = sizeField.options.FindIndex(option => option.text == token.size);
             typeFields.text = token.type;
             initField.text = token.init.ToString();
             perceptionField.text = token.perception.ToString();

@@ -224,16 +224,16 @@ public class CharacterStats : MonoBehaviour
     }
 
     /// <summary>
-    /// Integer division truncates toward zero: a total of 15 gives 2, but 9 gives 0, not -1.
+    /// Rounds down: a total of 15 gives 2, and 9 gives -1.
     /// </summary>
     private void DetermineAbilityModifier()
     {
-        strMod = (str + strEnh + strTemp - 10) / 2;
-        dexMod = (dex + dexEnh + dexTemp - 10) / 2;
-        conMod = (con + conEnh + conTemp - 10) / 2;
-        intelMod = (intel + intelEnh + intelTemp - 10) / 2;
-        wisMod = (wis + wisEnh + wisTemp - 10) / 2;
-        chaMod = (cha + chaEnh + chaTemp - 10) / 2;
+        strMod = Mathf.FloorToInt((str + strEnh + strTemp - 10) / 2f);
+        dexMod = Mathf.FloorToInt((dex + dexEnh + dexTemp - 10) / 2f);
+        conMod = Mathf.FloorToInt((con + conEnh + conTemp - 10) / 2f);
+        intelMod = Mathf.FloorToInt((intel + intelEnh + intelTemp - 10) / 2f);
+        wisMod = Mathf.FloorToInt((wis + wisEnh + wisTemp - 10) / 2f);
+        chaMod = Mathf.FloorToInt((cha + chaEnh + chaTemp - 10) / 2f);
 
         // AC, initiative and saves read the new modifiers, so they must run after them.
         DetermineAC();
@@ -297,8 +297,7 @@ public class CharacterStats : MonoBehaviour
     }
 
     /// <summary>
-    /// Only base scores are copied to characterData; enhancement and temp values are kept only in
-    /// memory.
+    /// Base scores, enhancement and temp values are all copied to characterData.
     /// </summary>
     private void SaveAbilityScore(CharacterStats characterStats)
     {
@@ -310,6 +309,18 @@ public class CharacterStats : MonoBehaviour
             characterData.intel = intel;
             characterData.wis = wis;
             characterData.cha = cha;
+            characterData.strEnhBonus = strEnh;
+            characterData.dexEnhBonus = dexEnh;
+            characterData.conEnhBonus = conEnh;
+            characterData.intelEnhBonus = intelEnh;
+            characterData.wisEnhBonus = wisEnh;
+            characterData.chaEnhBonus = chaEnh;
+            characterData.strTempBonus = strTemp;
+            characterData.dexTempBonus = dexTemp;
+            characterData.conTempBonus = conTemp;
+            characterData.intelTempBonus = intelTemp;
+            characterData.wisTempBonus = wisTemp;
+            characterData.chaTempBonus = chaTemp;
 
             // Modifiers are recomputed before saving so AC, initiative and saves reflect the new
             // scores.

@@ -69,12 +69,12 @@ public class InitiativeBoardController : MonoBehaviour
                 if (initScore < siblingScore)
                 {
                     initSlides[i].transform.SetSiblingIndex(j);
-                    // Remembers the slide at the front after a move so NextTurn can tell when the
-                    // order has wrapped around.
-                    firstTurn = transform.GetChild(0).gameObject;
                 }
             }
         }
+        // Remembers the slide at the front after sorting, moved or not, so NextTurn can tell when
+        // the order has wrapped around.
+        firstTurn = transform.GetChild(0).gameObject;
     }
 
     /// <summary>

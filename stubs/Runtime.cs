@@ -10,7 +10,7 @@ using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
 {
-    public enum KeyCode { Backspace = 8, Return = 13, Escape = 27, Space = 32, Delete = 127 }
+    public enum KeyCode { Backspace = 8, Space = 32 }
 
     // The start sets the pointer and presses keys and buttons; each press counts for one frame.
     public static class Input
@@ -24,7 +24,6 @@ namespace UnityEngine
         public static bool GetKeyDown(string name) => keysDown.Contains(name.ToLowerInvariant());
         public static bool GetKeyDown(KeyCode key) => GetKeyDown(key.ToString());
         public static bool GetKeyUp(string name) => keysUp.Contains(name.ToLowerInvariant());
-        public static bool GetKeyUp(KeyCode key) => GetKeyUp(key.ToString());
         public static bool GetMouseButtonUp(int button) => buttonsUp.Contains(button);
 
         public static void PressKey(KeyCode key) => keysDown.Add(key.ToString().ToLowerInvariant());

@@ -10,22 +10,17 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.Events
 {
     public delegate void UnityAction();
-    public delegate void UnityAction<T0>(T0 arg0);
 
-    // Persistent listeners (set as in the Inspector) follow their target into a copy made by
-    // Instantiate; listeners added at run time do not.
+    // Persistent listeners, set as in the Inspector, follow their target into a copy made by
+    // Instantiate.
     public abstract class UnityEventBase
     {
         internal readonly List<(Object target, MethodInfo method)> persistent = new List<(Object, MethodInfo)>();
-        readonly List<Delegate> listeners = new List<Delegate>();
-
-        protected void AddDelegate(Delegate call) => listeners.Add(call);
 
         protected void InvokeAll(params object[] args)
         {
             foreach (var (target, method) in persistent.ToArray())
                 if (target != null) method.Invoke(target, method.GetParameters().Length == 0 ? null : args);
-            foreach (var call in listeners.ToArray()) call.DynamicInvoke(args);
         }
 
         internal UnityEventBase Copy(Dictionary<Object, Object> map)
@@ -38,13 +33,11 @@ namespace UnityEngine.Events
 
     public class UnityEvent : UnityEventBase
     {
-        public void AddListener(UnityAction call) => AddDelegate(call);
         public void Invoke() => InvokeAll();
     }
 
     public class UnityEvent<T0> : UnityEventBase
     {
-        public void AddListener(UnityAction<T0> call) => AddDelegate(call);
         public void Invoke(T0 arg0) => InvokeAll(arg0);
     }
 }

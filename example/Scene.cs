@@ -306,10 +306,9 @@ public class Scene
 
     static void Fill(Component script)
     {
-        for (var type = script.GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
-            foreach (var field in type.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                if (Fillable.Contains(field.FieldType) && (field.IsPublic || field.IsDefined(typeof(SerializeField))) && field.GetValue(script) as Object == null)
-                    field.SetValue(script, Child(script.gameObject, field.Name).AddComponent(field.FieldType));
+        foreach (var field in Engine.SerializedFields(script.GetType()))
+            if (Fillable.Contains(field.FieldType) && field.GetValue(script) as Object == null)
+                field.SetValue(script, Child(script.gameObject, field.Name).AddComponent(field.FieldType));
     }
 
     static void FillTree(Transform t)

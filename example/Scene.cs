@@ -364,11 +364,15 @@ public class Scene
     static KeyCode Key(string name) =>
         Enum.TryParse(name, true, out KeyCode key) ? key : throw new ArgumentException("no key " + name);
 
-    // A press on a UI object selects it; a press on a world object clears the selection.
+    // As in Unity, a press selects only a button, input field or dropdown, the pressed object or the
+    // parent that holds it; a press on anything else, UI or world, clears the selection.
     static PointerEventData Pointer(GameObject go, PointerEventData.InputButton button)
     {
         bool ui = go.GetComponentInParent<Canvas>() != null;
-        EventSystem.current.SetSelectedGameObject(ui ? go : null);
+        Component selectable = go.GetComponentInParent<Button>();
+        selectable ??= go.GetComponentInParent<TMP_InputField>();
+        selectable ??= go.GetComponentInParent<TMP_Dropdown>();
+        EventSystem.current.SetSelectedGameObject(selectable != null ? selectable.gameObject : null);
         EventSystem.current.pointerOverUI = ui;
         return new PointerEventData(EventSystem.current) { button = button };
     }

@@ -104,7 +104,7 @@ public class UnitTests
         game.Do("click \"Canvas/Roll Buttons/Saves/Initiative All\"", "type \"Canvas/Tabs/Tokens/searchBar\" x", "key Backspace");
         Assert.Equal(2, Units(game).GetAllUnits().Count);
 
-        game.Do("click \"" + Map + "Goblin 2\"", "key Backspace");
+        game.Do("click \"Canvas/Initiative/Initiative Board/Goblin 2\"", "key Backspace");
         Assert.Equal(new[] { "Goblin" }, Units(game).GetAllUnits().Select(u => u.name));
         Assert.Equal(new[] { "Goblin" }, game.Children("Canvas/Initiative/Initiative Board").Select(t => t.name));
 

@@ -87,8 +87,8 @@ namespace UnityEngine.EventSystems
         public Vector2 delta { get; set; }
     }
 
-    // The start tells it where the user pressed: a UI object becomes the selected one, a world
-    // object clears it.
+    // The start tells it where the user pressed: a pressed button, input field or dropdown becomes
+    // the selected one, anything else clears it.
     public class EventSystem : Behaviour
     {
         public static EventSystem current { get; private set; }

@@ -107,11 +107,12 @@ public class CharacterSheet : MonoBehaviour
 
     /// <summary>
     /// Redraws derived values each frame; characterStats stays null until OnCharacterLoaded fires,
-    /// so this needs the event to have arrived first.
+    /// and until then nothing is drawn.
     /// </summary>
     private void Update()
     {
-        UpdateTextField();
+        if (characterStats != null)
+            UpdateTextField();
     }
 
     /// <summary>

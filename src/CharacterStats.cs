@@ -200,7 +200,9 @@ public class CharacterStats : MonoBehaviour
         //Attack
         characterAttacks = characterData.characterAttacks;
 
-        // Class stats are summed before modifiers are worked out.
+        // Modifiers are worked out before class stats, for the skill points' intelligence modifier,
+        // and again after them, for CMD and saves, which read BAB and the base saves.
+        DetermineAbilityModifier();
         DetermineClassStats();
         DetermineAbilityModifier();
     }
@@ -217,8 +219,6 @@ public class CharacterStats : MonoBehaviour
             fortBase += characterClass.fortBaseBonus;
             reflexBase += characterClass.reflexBaseBonus;
             willBase += characterClass.willBaseBonus;
-            // intelMod is still zero here on the first load because modifiers are computed after,
-            // so it adds nothing then.
             skillPoints += characterClass.skillPoints + intelMod;
         }
     }

@@ -32,6 +32,9 @@ public class CharacterStatsQuickView : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
+        // Nothing to show until a character has been loaded.
+        if (characterStats == null) return;
+
         tokenSprite.sprite = characterStats.sprite;
         unitName.text = characterStats.characterName;
         hpText.text = characterStats.hp + " / " + characterStats.maxHp;

@@ -86,7 +86,7 @@ public class MapController : MonoBehaviour
 
         for (int i = 0; i < existingMap.Count; i++)
         {
-            if (existingMap[i].name.Contains(mapId))
+            if (existingMap[i].name == "Map " + mapId)
             {
 
                 existingMap[i].SetActive(true);
@@ -100,5 +100,6 @@ public class MapController : MonoBehaviour
     private void OnDestroy()
     {
         GameEventManager.MapCalled -= CreateNewMap;
+        GameEventManager.OnMapLibraryAdded -= AddMapToLibrary;
     }
 }

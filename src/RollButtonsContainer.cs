@@ -56,7 +56,10 @@ public class RollButtonsContainer : MonoBehaviour
 
     }
 
-
+    private void OnDestroy()
+    {
+        GameEventManager.OnUnitSelected -= SetActiveUnit;
+    }
 
 
 }

@@ -178,7 +178,7 @@ public class RollManager : MonoBehaviour
         // damage entry, so at least one entry is needed: 13 with multiplier 2 gives 26.
         if (rollScore >= attackRolled.critRange)
         {
-            attackRoll.critConfirmRoll = DiceRoller.RollD20() + bonusAttackToHit;
+            attackRoll.critConfirmRoll = DiceRoller.RollD20() + bonusAttackToHit + bonusAttackAtk;
             attackRoll.damageRolls[0].critDamage = attackRoll.damageRolls[0].totalDamage * attackRoll.critMultiplier;
         }
         else

@@ -56,8 +56,13 @@ public class StatSheet : MonoBehaviour
         GameEventManager.OnUnitSelected += DisplayStats;
     }
 
+    /// <summary>
+    /// A null unit, raised when the selection is cleared, leaves the sheet as it was.
+    /// </summary>
     private void DisplayStats(GameObject unit)
     {
+        if (unit == null) return;
+
         Unit unitData = unit.GetComponent<Unit>();
         Token unitToken = unitData.token;
 

@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using TMPro;
+#if UNITY_EDITOR
 using UnityEditor;
+#endif
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -130,7 +132,7 @@ public class TokenCreator : MonoBehaviour
     private void CreateNewToken()
     {
         string tokenName = nameField.text;
-        Token newToken = new Token();
+        Token newToken = ScriptableObject.CreateInstance<Token>();
         newToken.name = tokenName;
         SetTokenStats(tokenName,newToken);
         List<Attack> attacks = attackCreatorList.GetComponent<AttackCreatorList>().GetTokenAttacks();
@@ -147,8 +149,11 @@ public class TokenCreator : MonoBehaviour
 
         token.tokenSprite = sprite.GetComponent<Image>().sprite;
         // GameSave.GetTokenList reloads the sprite by matching this path against
-        // Assets/Resources/, so only sprites under that folder come back after loading.
+        // Assets/Resources/, so only sprites under that folder come back after loading. The path
+        // comes from the editor's AssetDatabase, so only a run in the editor records it.
+#if UNITY_EDITOR
         token.spritePath = AssetDatabase.GetAssetPath(token.tokenSprite);
+#endif
         token.tokenName = tokenName;
         token.exp =  int.Parse(expField.text);
         token.aligment = aligmentField.GetComponent<TMP_Dropdown>().options[aligmentField.value].text;

@@ -44,9 +44,8 @@ public class TokenThumbnailFactory : MonoBehaviour
     {
             for (int i = 0; i < token.Count; i++)
             {
-                // The existing check compares with the asset name, but new thumbnails are named
-                // from tokenName, so the two names must match for duplicates to be skipped.
-                if(!tokenLibrary.Exists(tokenThumbnail => tokenThumbnail.name == token[i].name + " Thumbnail"))
+                // Thumbnails are named from tokenName, so the existing check compares with it too.
+                if(!tokenLibrary.Exists(tokenThumbnail => tokenThumbnail.name == token[i].tokenName + " Thumbnail"))
                 {
                     GameObject tokenInLibrary = Instantiate(tokenThumbnailPrefab, spawnContainer);
                     tokenInLibrary.GetComponent<TokenThumbnail>().GetTokenScriptable(token[i]);

@@ -58,8 +58,8 @@ public class UnitController : MonoBehaviour
 
     private void Update()
     {
-        // Checked every frame. Backspace deletes only while no UI element holds focus, so typing
-        // in an input field removes nothing.
+        // Checked every frame. Backspace deletes the selected unit only while no UI element holds
+        // focus, so typing in an input field removes nothing.
         DestroySelectedUnit();
     }
 
@@ -98,14 +98,11 @@ public class UnitController : MonoBehaviour
             newUnit.transform.localScale = new Vector2(2, 2);
         }
 
-        // Counts existing units whose name contains the token's name. The first unit keeps the
-        // plain name; the third becomes "Goblin 3".
-        foreach (GameObject unit in existingUnits)
+        // Counts up until the name is not in use. The first unit keeps the plain name; the third
+        // becomes "Goblin 3", and a number freed by a removed unit is given again.
+        while (existingUnits.Exists(unit => unit.name == (sumOfSameTokensPresent > 1 ? token.name + " " + sumOfSameTokensPresent : token.name)))
         {
-            if (unit.name.Contains(token.name))
-            {
-                sumOfSameTokensPresent++;
-            }
+            sumOfSameTokensPresent++;
         }
 
         if (sumOfSameTokensPresent > 1)
@@ -146,11 +143,14 @@ public class UnitController : MonoBehaviour
 
     private void DestroySelectedUnit()
     {
-        if (EventSystem.current.currentSelectedGameObject == null && Input.GetKeyDown(KeyCode.Backspace))
+        if (selectedUnit != null && EventSystem.current.currentSelectedGameObject == null && Input.GetKeyDown(KeyCode.Backspace))
         {
             GameEventManager.OnUnitDestroyed(selectedUnit);
             RemoveUnit(selectedUnit);
             Destroy(selectedUnit);
+            // The selection is cleared, and the views are told with a null unit.
+            selectedUnit = null;
+            DeclareSelectedUnit();
         }
     }
 

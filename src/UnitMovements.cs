@@ -60,7 +60,9 @@ public class UnitMovements : MonoBehaviour
     void OnMouseUp()
     {
         Cursor.visible = true;
-        FindNearestTile();
+        // The first release is handled in Update, which runs after OnMouseUp in the same frame.
+        if (isSet)
+            FindNearestTile();
 
     }
 

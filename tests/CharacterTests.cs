@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -28,7 +30,7 @@ public class CharacterTests
         var game = new Game();
         game.Do($"type \"{Game.Sheet}raceField\" Half-Elf", $"type \"{Game.Sheet}initMiscBonusFields\" 2", $"type \"{Game.Sheet}hpField\" 10",
             $"type \"{Game.Sheet}strEnhField\" 2", $"type \"{Game.Sheet}dexTempField\" 2", $"type \"{Game.Sheet}shieldBonusField\" 2",
-            $"type \"{Game.Sheet}willMiscBonus\" 3");
+            $"type \"{Game.Sheet}willMiscBonus\" 3", $"type \"{Game.Sheet}intelField\" 14");
 
         var edited = new[] { "Half-Elf", "10", "0", "3", "19", "5", "16", "5" };
         var fields = new[] { "raceField", "hpField", "strModField", "dexModField", "acField", "initScoreField", "cmdField", "willBonus" };
@@ -38,6 +40,8 @@ public class CharacterTests
         game.Start();
         Assert.Equal(edited, Texts(game, Game.Sheet, fields));
         Assert.Equal("10 / 22", game.Text("Canvas/Quick View/hpText"));
+        // Each class's skill points get the intelligence modifier: 6 + 2 and 8 + 2.
+        Assert.Equal(18, game.Find("Game Manager").GetComponent<CharacterStats>().skillPoints);
     }
 
     [Fact]
@@ -48,6 +52,20 @@ public class CharacterTests
         game.Start();
 
         Assert.Equal("14", game.Text(Game.Sheet + "dexField"));
+    }
+
+    [Fact]
+    public void WithNoCharacterFileTheViewsWaitWithoutErrors()
+    {
+        var game = new Game();
+        File.Delete(game.Data + "/Players/Aria.txt");
+        var output = new StringWriter();
+        var console = Console.Out;
+        Console.SetOut(output);
+        try { game.Start(); game.Do("wait 0.1"); }
+        finally { Console.SetOut(console); }
+
+        Assert.DoesNotContain("NullReferenceException", output.ToString());
     }
 
     [Fact]

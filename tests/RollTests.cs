@@ -37,6 +37,7 @@ public class RollTests
     public void AttacksRollOneSwingPerBonusAndAThreatShowsTheConfirmRollAndCritDamage()
     {
         var game = WithGoblin();
+        game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin\"", "type \"Canvas/Unit Buff/atkBonusInput\" 20", "click \"Canvas/Unit Buff/Save\"");
         Random.InitState(7);
         game.Do("click \"Canvas/Roll Buttons/Attack 1/Standard\"");
         for (int i = 0; i < 30; i++) game.Do("click \"Canvas/Roll Buttons/Attack 1/Full Round\"");
@@ -53,7 +54,8 @@ public class RollTests
             for (int swing = 0; swing < 2; swing++)
             {
                 Transform attack = rows[2 * swing], damage = rows[2 * swing + 1];
-                int natural = Number(attack, "attackRollText") - (swing == 0 ? 6 : 1);
+                int bonus = (swing == 0 ? 6 : 1) + 20;
+                int natural = Number(attack, "attackRollText") - bonus;
                 Assert.InRange(natural, 1, 20);
                 Assert.InRange(Number(damage, "damageRollText"), 5, 15);
                 bool threat = Game.Label(attack, "attackRollText").color == Color.green;
@@ -62,6 +64,7 @@ public class RollTests
                 if (threat)
                 {
                     threats++;
+                    Assert.InRange(Number(attack, "critConfirmText") - bonus, 1, 20);
                     Assert.Equal(2 * Number(damage, "damageRollText"), Number(damage, "critDamageText"));
                 }
             }

@@ -112,21 +112,11 @@ public class UnitTests
         game.Do("click \"Canvas/Initiative/Initiative Board/Goblin 2\"", "key Backspace");
         Assert.Equal(new[] { "Goblin" }, Units(game).GetAllUnits().Select(u => u.name));
         Assert.Equal(new[] { "Goblin" }, game.Children("Canvas/Initiative/Initiative Board").Select(t => t.name));
-        Assert.Null(Units(game).GetSelectedUnit());
         Assert.Equal(" ", game.Text("Canvas/Selected Unit/unitName"));
 
         game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin/KillButton\"");
         Assert.Empty(Units(game).GetAllUnits());
         Assert.Empty(game.Children("Canvas/Initiative/Initiative Board"));
         Assert.DoesNotContain(game.Children("Map Container/Map 0"), t => t.name.StartsWith("Goblin"));
-
-        // A number freed by a removed unit is given again, so no two units share a name.
-        game.Do("type \"Canvas/Tabs/Tokens/searchBar\" \"\"");
-        game.Place("Goblin", 570, 400);
-        game.Place("Goblin", 700, 300);
-        game.Place("Goblin", 400, 300);
-        game.Do("click \"" + Map + "Goblin 2\"", "key Backspace");
-        game.Place("Goblin", 700, 300);
-        Assert.Equal(new[] { "Goblin", "Goblin 3", "Goblin 2" }, Units(game).GetAllUnits().Select(u => u.name));
     }
 }

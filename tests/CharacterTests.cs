@@ -58,7 +58,7 @@ public class CharacterTests
     public void WithNoCharacterFileTheViewsWaitWithoutErrors()
     {
         var game = new Game();
-        File.Delete(game.Data + "/Players/Aria.txt");
+        File.Delete(Path.Combine(game.Data, "Players", "Aria.txt"));
         var output = new StringWriter();
         var console = Console.Out;
         Console.SetOut(output);

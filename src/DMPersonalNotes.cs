@@ -18,7 +18,6 @@ public class DMPersonalNotes : MonoBehaviour
     }
     public void SaveNotesContent()
     {
-        string contents = noteBox.text;
-        gameSave.SaveDMNotes(contents);
+        gameSave.SaveDMNotes(noteBox.text);
     }
 }

@@ -10,8 +10,7 @@ public class DiceRoller
     /// </summary>
     public static int RollD20()
     {
-        int output = Random.Range(1, 21);
-        return output;
+        return Random.Range(1, 21);
     }
 
     /// <summary>

@@ -90,17 +90,16 @@ public class GameSave : MonoBehaviour
     }
     public void SaveDMNotes(string dmNotes)
     {
-        string notes = dmNotes;
-        string path = (Application.persistentDataPath + "/DMNotes.txt").ToString();
+        string path = Application.persistentDataPath + "/DMNotes.txt";
         if (!File.Exists(path))
         { 
             File.Create(path).Dispose();
         } 
-        File.WriteAllText(path, notes);
+        File.WriteAllText(path, dmNotes);
     }
     public string LoadDMNotes()
     {
-        string path = (Application.persistentDataPath + "/DMNotes.txt").ToString();
+        string path = Application.persistentDataPath + "/DMNotes.txt";
         // A single space is returned when nothing has been saved yet.
         string notes = " ";
         if (File.Exists(path))

@@ -50,9 +50,7 @@ public class MapController : MonoBehaviour
 
     private void BuildFirstMap()
     {
-        Sprite firstMap = mapLibrary[0];
-        int firstMapID = 0;
-        CreateNewMap(firstMapID, firstMap);
+        CreateNewMap(0, mapLibrary[0]);
     }
 
     private void CreateNewMap(int id, Sprite sprite)
@@ -61,14 +59,13 @@ public class MapController : MonoBehaviour
         if (!existingMap.Exists(map => map.name == "Map " + id))
         {
             GameObject newMap = Instantiate(mapPrefab, mapContainer.transform);
-            int mapID = id;
-            newMap.name = "Map " + mapID;
+            newMap.name = "Map " + id;
 
             // Size in world units, e.g. 2048 px wide at 100 pixels per unit gives 20.48.
             float xSize = sprite.rect.width / sprite.pixelsPerUnit;
             float ySize = sprite.rect.height / sprite.pixelsPerUnit;
 
-            newMap.GetComponent<MapBehavior>().SetID(mapID);
+            newMap.GetComponent<MapBehavior>().SetID(id);
             newMap.GetComponentInChildren<GridManager>().SetGridSize(xSize, ySize);
             newMap.GetComponentInChildren<BackgroundMap>().SetSprite(sprite);
             newMap.GetComponent<RectTransform>().sizeDelta = new Vector2(xSize, ySize);

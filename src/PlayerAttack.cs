@@ -20,6 +20,6 @@ public class PlayerAttack : MonoBehaviour
     //Damage
     public void NewDamage()
     {
-        GameObject damage = Instantiate(playerDamagePrefab, this.transform);
+        Instantiate(playerDamagePrefab, this.transform);
     }
 }

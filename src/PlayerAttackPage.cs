@@ -20,7 +20,7 @@ public class PlayerAttackPage : MonoBehaviour
 
     public void NewAttackSlide()
     {
-        GameObject newSlide = Instantiate(playerAttackSlidePrefab, this.transform);
+        Instantiate(playerAttackSlidePrefab, this.transform);
         // Keeps the add button after every slide.
         addNewSlideButton.transform.SetAsLastSibling();
     }

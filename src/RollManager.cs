@@ -201,8 +201,7 @@ public class RollManager : MonoBehaviour
         skillRoll.unitSprite = unitToken.tokenSprite;
         skillRoll.skillName = chosenButton.GetComponentInChildren<TextMeshProUGUI>().text;
         int rollResult = DiceRoller.RollD20();
-        int bonus = saveBonus;
-        skillRoll.rollTotal = rollResult + bonus;
+        skillRoll.rollTotal = rollResult + saveBonus;
         GameEventManager.OnSkillRolled(skillRoll);
     }
 

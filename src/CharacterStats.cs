@@ -126,7 +126,7 @@ public class CharacterStats : MonoBehaviour
             Destroy(playerUnit);
         }
 
-        Vector2 mousePosition = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 mousePosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         GameObject player = Instantiate(playerUnitPrefab, mousePosition, Quaternion.identity);
         player.GetComponent<PlayerUnit>().spriteName = spriteName;
         player.name = characterName;

@@ -82,7 +82,7 @@ public class GameSave : MonoBehaviour
     /// </summary>
     public CharacterData LoadCharacterData(string characterName)
     {
-        string playerFilePath = Application.persistentDataPath + "/Players/" + characterName + ".txt".ToString();
+        string playerFilePath = Application.persistentDataPath + "/Players/" + characterName + ".txt";
         string playerJson = File.ReadAllText(playerFilePath);
         CharacterData characterData = ScriptableObject.CreateInstance<CharacterData>();
         JsonUtility.FromJsonOverwrite(playerJson, characterData);

@@ -19,7 +19,7 @@ public class RollDisplayContainer : MonoBehaviour
     /// </summary>
     void CreateSkillRollSlide(SkillRoll skillRoll)
     {
-        GameObject skillSlide = Instantiate(savingThrowSlidePrefab, gameObject.transform);
+        GameObject skillSlide = Instantiate(savingThrowSlidePrefab, transform);
         SkillRollSlide slideScript = skillSlide.GetComponent<SkillRollSlide>();
 
         slideScript.sprite.sprite = skillRoll.unitSprite;
@@ -33,7 +33,7 @@ public class RollDisplayContainer : MonoBehaviour
     /// </summary>
     void CreateAttackRollSlide(CombatRoll combatRoll)
     {
-        GameObject attackSlide = Instantiate(attackSlidePrefab, this.gameObject.transform);
+        GameObject attackSlide = Instantiate(attackSlidePrefab, transform);
         AttackRollSlide slideScript = attackSlide.GetComponent<AttackRollSlide>();
 
         slideScript.unitSprite.sprite = combatRoll.unitSprite;
@@ -53,7 +53,7 @@ public class RollDisplayContainer : MonoBehaviour
             if(attackRoll.critConfirmRoll > 0)
             {
                 rowScript.attackRollText.color = Color.green;
-                rowScript.critConfirmText.text = combatRoll.attackRolls[i].critConfirmRoll.ToString();
+                rowScript.critConfirmText.text = attackRoll.critConfirmRoll.ToString();
             }
             else
             {

@@ -79,7 +79,7 @@ public class StatSheet : MonoBehaviour
         touchAcScore.text = (unitToken.touchAc + unitData.bonusAC).ToString();
         flatFootedAcScore.text = (unitToken.flatFootedAc + unitData.bonusAC).ToString();
         // Current hp comes from the unit, max from the token, e.g. "7 / 12".
-        hpMaxHp.text = unit.GetComponent<Unit>().hp + " / " + unitToken.maxHp;
+        hpMaxHp.text = unitData.hp + " / " + unitToken.maxHp;
         // Saves show base plus temporary bonus, the same sums RollManager rolls.
         fortScore.text = (unitToken.fort + unitData.bonusFort).ToString();
         reflexScore.text = (unitToken.reflex + unitData.bonusReflex).ToString();

@@ -156,8 +156,8 @@ public class TokenCreator : MonoBehaviour
 #endif
         token.tokenName = tokenName;
         token.exp =  int.Parse(expField.text);
-        token.aligment = aligmentField.GetComponent<TMP_Dropdown>().options[aligmentField.value].text;
-        token.size = sizeField.GetComponent<TMP_Dropdown>().options[sizeField.value].text;
+        token.aligment = aligmentField.options[aligmentField.value].text;
+        token.size = sizeField.options[sizeField.value].text;
         token.type =  typeFields.text;
         token.init = int.Parse(initField.text);
         token.perception = int.Parse(perceptionField.text);

@@ -49,7 +49,7 @@ public class TokenThumbnailFactory : MonoBehaviour
                 {
                     GameObject tokenInLibrary = Instantiate(tokenThumbnailPrefab, spawnContainer);
                     tokenInLibrary.GetComponent<TokenThumbnail>().GetTokenScriptable(token[i]);
-                    tokenInLibrary.gameObject.name = (token[i].tokenName + " Thumbnail");
+                    tokenInLibrary.name = token[i].tokenName + " Thumbnail";
                     tokenLibrary.Add(tokenInLibrary);
                     // Moves the create button to the end after each new thumbnail so it stays
                     // after them in the layout.

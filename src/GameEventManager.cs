@@ -11,12 +11,12 @@ using UnityEngine;
 public class GameEventManager : MonoBehaviour
 {
     //***********  LIBRARY AND TOKEN COUNTER STUFF   *****************
-    public delegate void MapThumbnailCreation(List<Sprite> sprite, GameObject mapLinkPrefab);
+    public delegate void MapThumbnailCreation(List<Sprite> sprites, GameObject mapLinkPrefab);
     /// <summary>
     /// Receivers get the caller's list itself, so changes made by one handler are seen by later
     /// handlers and the caller.
     /// </summary>
-    public delegate void TokenThumbnailCreation(List<Token> token, GameObject tokenLinkPrefab);
+    public delegate void TokenThumbnailCreation(List<Token> tokens, GameObject tokenLinkPrefab);
     /// <summary>
     /// Static delegate fields, not events: any code can overwrite or clear the whole invocation
     /// list with "=", so subscribers should use "+=" and "-=" only.

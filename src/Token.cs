@@ -85,7 +85,7 @@ public class Token : ScriptableObject
     public string GetSize() { return size; }
     public string GetCreatureType() { return type; }
     public int GetInit() { return init; }
-    public int GetPerceptions() { return perception; }
+    public int GetPerception() { return perception; }
     public int GetMaxHP() { return maxHp; }
     public int GetAc() { return ac; }
     public int GetTouchAc() { return touchAc; }

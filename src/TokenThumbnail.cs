@@ -10,7 +10,7 @@ public class TokenThumbnail : MonoBehaviour, IPointerDownHandler
 {
     [SerializeField] private Token token;
 
-    public void GetTokenScriptable(Token token)
+    public void SetTokenScriptable(Token token)
     {
         this.token = token;
         gameObject.GetComponent<Image>().sprite = token.tokenSprite;

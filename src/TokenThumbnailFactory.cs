@@ -40,16 +40,16 @@ public class TokenThumbnailFactory : MonoBehaviour
     /// <summary>
     /// Skips tokens that already have a thumbnail, so repeated events add only new ones.
     /// </summary>
-    void GenerateTokenLinks(List<Token> token, GameObject tokenThumbnailPrefab)
+    void GenerateTokenLinks(List<Token> tokens, GameObject tokenThumbnailPrefab)
     {
-            for (int i = 0; i < token.Count; i++)
+            for (int i = 0; i < tokens.Count; i++)
             {
                 // Thumbnails are named from tokenName, so the existing check compares with it too.
-                if(!tokenLibrary.Exists(tokenThumbnail => tokenThumbnail.name == token[i].tokenName + " Thumbnail"))
+                if(!tokenLibrary.Exists(tokenThumbnail => tokenThumbnail.name == tokens[i].tokenName + " Thumbnail"))
                 {
                     GameObject tokenInLibrary = Instantiate(tokenThumbnailPrefab, spawnContainer);
-                    tokenInLibrary.GetComponent<TokenThumbnail>().GetTokenScriptable(token[i]);
-                    tokenInLibrary.name = token[i].tokenName + " Thumbnail";
+                    tokenInLibrary.GetComponent<TokenThumbnail>().SetTokenScriptable(tokens[i]);
+                    tokenInLibrary.name = tokens[i].tokenName + " Thumbnail";
                     tokenLibrary.Add(tokenInLibrary);
                     // Moves the create button to the end after each new thumbnail so it stays
                     // after them in the layout.

@@ -13,6 +13,7 @@ class Game
     public const string Thumbnails = "Canvas/Tabs/Tokens/Token Thumbnails/";
     public const string Creator = "Canvas/Token Creator/";
     public const string Sheet = "Canvas/Tabs/Character/";
+    public const string Map = "Map Container/Map 0/";
     public readonly string Data = Path.Combine(Path.GetTempPath(), "gm-screen-tests", Guid.NewGuid().ToString("N"));
     Scene scene;
 
@@ -43,6 +44,7 @@ class Game
         Do($"mouse {x} {y}", $"click \"{Thumbnails}{token} Thumbnail\"", "click \"Map Container\"");
 
     public GameObject Find(string path) => scene.Find(path);
+    public UnitController Units => Find("Game Manager").GetComponent<UnitController>();
     public bool Shown(string path) => Find(path).activeInHierarchy;
     public Transform[] Children(string path) => Children(Find(path).transform);
     public static Transform[] Children(Transform t) => Enumerable.Range(0, t.childCount).Select(t.GetChild).ToArray();

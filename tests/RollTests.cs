@@ -5,8 +5,6 @@ using Xunit;
 
 public class RollTests
 {
-    const string Map = "Map Container/Map 0/";
-
     static Game WithGoblin()
     {
         var game = new Game("Goblin");
@@ -20,7 +18,7 @@ public class RollTests
     public void ASaveButtonAddsASlideWithItsLabelTheSpriteAndD20PlusSaveAndBonus()
     {
         var game = WithGoblin();
-        game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin\"", "type \"Canvas/Unit Buff/fortBonusInput\" 2", "click \"Canvas/Unit Buff/Save\"");
+        game.Do("click \"" + Game.Map + "Goblin\"", "click \"" + Game.Map + "Goblin\"", "type \"Canvas/Unit Buff/fortBonusInput\" 2", "click \"Canvas/Unit Buff/Save\"");
         for (int i = 0; i < 20; i++) game.Do("click \"Canvas/Roll Buttons/Saves/Fort\"");
         game.Do("click \"Canvas/Roll Buttons/Saves/Will\"");
 
@@ -37,7 +35,7 @@ public class RollTests
     public void AttacksRollOneSwingPerBonusAndAThreatShowsTheConfirmRollAndCritDamage()
     {
         var game = WithGoblin();
-        game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin\"", "type \"Canvas/Unit Buff/atkBonusInput\" 20", "click \"Canvas/Unit Buff/Save\"");
+        game.Do("click \"" + Game.Map + "Goblin\"", "click \"" + Game.Map + "Goblin\"", "type \"Canvas/Unit Buff/atkBonusInput\" 20", "click \"Canvas/Unit Buff/Save\"");
         Random.InitState(7);
         game.Do("click \"Canvas/Roll Buttons/Attack 1/Standard\"");
         for (int i = 0; i < 30; i++) game.Do("click \"Canvas/Roll Buttons/Attack 1/Full Round\"");
@@ -88,12 +86,12 @@ public class RollTests
 
         game.Do("click \"Canvas/Initiative/Next Turn\"");
         Assert.Equal(slides[0], game.Children("Canvas/Initiative/Initiative Board")[2]);
-        Assert.Equal(slides[1].name, game.Find("Game Manager").GetComponent<UnitController>().GetSelectedUnit().name);
+        Assert.Equal(slides[1].name, game.Units.GetSelectedUnit().name);
         game.Do("click \"Canvas/Initiative/Next Turn\"", "click \"Canvas/Initiative/Next Turn\"");
         Assert.Equal("Round : 2", game.Text("Canvas/Initiative/Round"));
 
         game.Do("click \"Canvas/Initiative/Initiative Board/Goblin 2\"");
-        Assert.Equal("Goblin 2", game.Find("Game Manager").GetComponent<UnitController>().GetSelectedUnit().name);
+        Assert.Equal("Goblin 2", game.Units.GetSelectedUnit().name);
         game.Do("click \"Canvas/Initiative/Clear\"");
         Assert.Empty(game.Children("Canvas/Initiative/Initiative Board"));
         Assert.Equal("Round : 1", game.Text("Canvas/Initiative/Round"));

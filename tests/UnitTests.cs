@@ -4,25 +4,21 @@ using Xunit;
 
 public class UnitTests
 {
-    const string Map = "Map Container/Map 0/";
-
-    static UnitController Units(Game game) => game.Find("Game Manager").GetComponent<UnitController>();
-
     [Fact]
     public void AUnitFollowsThePointerAndAClickOnTheMapSnapsItToTheNearestTile()
     {
         var game = new Game("Goblin", "Ogre");
         game.Do("mouse 570 400", "click \"" + Game.Thumbnails + "Goblin Thumbnail\"", "mouse 580 410");
-        Assert.Equal(new Vector3(0.68f, 0.26f, 0), game.Find(Map + "Goblin").transform.position);
+        Assert.Equal(new Vector3(0.68f, 0.26f, 0), game.Find(Game.Map + "Goblin").transform.position);
 
         game.Do("click \"Map Container\"");
-        Assert.Equal(new Vector3(0.38f, 0.34f, -1), game.Find(Map + "Goblin").transform.position);
+        Assert.Equal(new Vector3(0.38f, 0.34f, -1), game.Find(Game.Map + "Goblin").transform.position);
 
         game.Place("Goblin", 700, 300);
-        Assert.Equal(new Vector3(1.38f, -0.66f, -1), game.Find(Map + "Goblin 2").transform.position);
+        Assert.Equal(new Vector3(1.38f, -0.66f, -1), game.Find(Game.Map + "Goblin 2").transform.position);
 
         game.Place("Ogre", 420, 500);
-        var ogre = game.Find(Map + "Ogre").transform;
+        var ogre = game.Find(Game.Map + "Ogre").transform;
         Assert.Equal(new Vector3(-1.12f, 0.84f, -1), ogre.position);
         Assert.Equal(2, ogre.localScale.x);
     }
@@ -32,17 +28,17 @@ public class UnitTests
     {
         var game = new Game("Goblin");
         game.Place("Goblin", 570, 400);
-        game.Do("drag \"" + Map + "Goblin\" 370 300");
-        Assert.Equal(new Vector3(-1.62f, -0.66f, -1), game.Find(Map + "Goblin").transform.position);
+        game.Do("drag \"" + Game.Map + "Goblin\" 370 300");
+        Assert.Equal(new Vector3(-1.62f, -0.66f, -1), game.Find(Game.Map + "Goblin").transform.position);
 
-        game.Do("drag \"" + Map + "Goblin\" 1200 400", "wait 0.1");
-        Assert.True(game.Find(Map + "Goblin").transform.position.x < 6.88f);
+        game.Do("drag \"" + Game.Map + "Goblin\" 1200 400", "wait 0.1");
+        Assert.True(game.Find(Game.Map + "Goblin").transform.position.x < 6.88f);
         game.Do("wait 2");
         Assert.DoesNotContain(game.Children("Map Container/Map 0"), t => t.name == "Goblin");
-        Assert.Empty(Units(game).GetAllUnits());
+        Assert.Empty(game.Units.GetAllUnits());
 
         game.Do("mouse 1200 400", "click \"" + Game.Thumbnails + "Goblin Thumbnail\"", "click \"Canvas/Tabs/Maps\"", "wait 0.1");
-        Assert.Empty(Units(game).GetAllUnits());
+        Assert.Empty(game.Units.GetAllUnits());
 
         int destroyed = 0;
         GameEventManager.OnUnitDestroyed += unit => destroyed++;
@@ -56,10 +52,10 @@ public class UnitTests
         var game = new Game("Goblin");
         game.Place("Goblin", 570, 400);
         game.Place("Goblin", 700, 300);
-        game.Do("click \"Canvas/Roll Buttons/Saves/Initiative All\"", "click \"" + Map + "Goblin\"");
+        game.Do("click \"Canvas/Roll Buttons/Saves/Initiative All\"", "click \"" + Game.Map + "Goblin\"");
 
-        Assert.True(game.Shown(Map + "Goblin/KillButton"));
-        Assert.False(game.Find(Map + "Goblin 2/KillButton").activeSelf);
+        Assert.True(game.Shown(Game.Map + "Goblin/KillButton"));
+        Assert.False(game.Find(Game.Map + "Goblin 2/KillButton").activeSelf);
         Assert.Equal("20 / 20", game.Text("Canvas/Selected Unit/hpText"));
         Assert.Equal(new[] { "16", "13", "14", "12", "Neutral Evil", "Humanoid" },
             new[] { "acText", "touchACText", "flatFootedAcText", "cmdText", "aligmentText", "typeText" }.Select(f => game.Text("Canvas/Selected Unit/" + f)));
@@ -71,7 +67,7 @@ public class UnitTests
 
         game.Do("click \"Canvas/Tabs/Maps/Map Thumbnails/Add Map\"", "wait 0.1", "click \"Canvas/Available Maps/Map List/1\"",
             "click \"Canvas/Tabs/Maps/Map Thumbnails/Map Thumbnail 1\"", "click \"Canvas/Initiative/Initiative Board/Goblin 2\"");
-        Assert.True(game.Shown(Map + "Goblin 2"));
+        Assert.True(game.Shown(Game.Map + "Goblin 2"));
         Assert.False(game.Shown("Map Container/Map 1"));
     }
 
@@ -80,12 +76,12 @@ public class UnitTests
     {
         var game = new Game("Goblin");
         game.Place("Goblin", 570, 400);
-        game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin\"");
+        game.Do("click \"" + Game.Map + "Goblin\"", "click \"" + Game.Map + "Goblin\"");
         Assert.True(game.Shown("Canvas/Unit Buff"));
         Assert.Equal("0", game.Text("Canvas/Unit Buff/acBonusInput"));
 
         game.Do("type \"Canvas/Unit Buff/damageInput\" 6", "type \"Canvas/Unit Buff/acBonusInput\" 2", "click \"Canvas/Unit Buff/Save\"");
-        var unit = game.Find(Map + "Goblin").GetComponent<Unit>();
+        var unit = game.Find(Game.Map + "Goblin").GetComponent<Unit>();
         Assert.Equal(14, unit.hp);
         Assert.Equal("14 / 20", game.Text("Canvas/Selected Unit/hpText"));
         Assert.Equal("18", game.Text("Canvas/Selected Unit/acText"));
@@ -107,15 +103,15 @@ public class UnitTests
         game.Place("Goblin", 570, 400);
         game.Place("Goblin", 700, 300);
         game.Do("click \"Canvas/Roll Buttons/Saves/Initiative All\"", "type \"Canvas/Tabs/Tokens/searchBar\" x", "key Backspace");
-        Assert.Equal(2, Units(game).GetAllUnits().Count);
+        Assert.Equal(2, game.Units.GetAllUnits().Count);
 
         game.Do("click \"Canvas/Initiative/Initiative Board/Goblin 2\"", "key Backspace");
-        Assert.Equal(new[] { "Goblin" }, Units(game).GetAllUnits().Select(u => u.name));
+        Assert.Equal(new[] { "Goblin" }, game.Units.GetAllUnits().Select(u => u.name));
         Assert.Equal(new[] { "Goblin" }, game.Children("Canvas/Initiative/Initiative Board").Select(t => t.name));
         Assert.Equal(" ", game.Text("Canvas/Selected Unit/unitName"));
 
-        game.Do("click \"" + Map + "Goblin\"", "click \"" + Map + "Goblin/KillButton\"");
-        Assert.Empty(Units(game).GetAllUnits());
+        game.Do("click \"" + Game.Map + "Goblin\"", "click \"" + Game.Map + "Goblin/KillButton\"");
+        Assert.Empty(game.Units.GetAllUnits());
         Assert.Empty(game.Children("Canvas/Initiative/Initiative Board"));
         Assert.DoesNotContain(game.Children("Map Container/Map 0"), t => t.name.StartsWith("Goblin"));
     }
